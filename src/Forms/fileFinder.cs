@@ -22,7 +22,7 @@ namespace getTemplatesList.Forms
         private (string Text, string FullPath)[] filteredFiles;
         private string directoryPath;
         private bool keepFormOpen;
-        private static readonly byte[] EncryptionKey = System.Text.Encoding.UTF8.GetBytes("PLACEHOLDER_KEY_");
+        private static readonly byte[] EncryptionKey = System.Text.Encoding.UTF8.GetBytes("REPLACE_WITH_KEY");
         private const string registryKeyPath = @"Software\RenmeTix\Settings";
         private const string RegistryPath = @"SOFTWARE\RenmeTix\Folders";
         private const string favoritesRegistryPath = @"SOFTWARE\RenmeTix\Favorites";

@@ -7,6 +7,7 @@ using System.Drawing;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.IO;
+using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 
 namespace getTemplatesList.Forms
 {

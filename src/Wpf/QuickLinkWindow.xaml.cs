@@ -55,6 +55,30 @@ namespace getTemplatesList.Wpf
             DetachFromExcel();
         }
 
+        private void AttachToExcel()
+        {
+            if (_attached) return;
+
+            _excelApp = AddinModule.CurrentInstance?.ExcelApp;
+            if (_excelApp == null)
+            {
+                System.Windows.MessageBox.Show(this, "Unable to access Excel instance.", "Quick Link", MessageBoxButton.OK, MessageBoxImage.Error);
+                Close();
+                return;
+            }
+
+            _excelApp.SheetSelectionChange += ExcelApp_SheetSelectionChange;
+            _attached = true;
+        }
+
+        private void DetachFromExcel()
+        {
+            if (!_attached) return;
+
+            _excelApp.SheetSelectionChange -= ExcelApp_SheetSelectionChange;
+            _attached = false;
+        }
+
         // Handler matching the SheetSelectionChange event
         private void ExcelApp_SheetSelectionChange(object sh, Excel.Range target)
         {
