@@ -22,7 +22,18 @@ namespace ExampleHost
             foreach (ADXRibbonButton ribbonButton in module.RibbonButtons)
             {
                 var button = new Button { Text = ribbonButton.Caption, AutoSize = true };
-                button.Click += (s, e) => ribbonButton.Click();
+                button.Click += (s, e) =>
+                {
+                    // Excel reports a failing ribbon handler and carries on; so does this host.
+                    try
+                    {
+                        ribbonButton.Click();
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, ribbonButton.Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                };
                 panel.Controls.Add(button);
             }
 

@@ -315,6 +315,7 @@ namespace getTemplatesList.Forms
                 excelCheckbox.Checked = false;
                 wordCheckbox.Checked = false;
                 pdfCheckbox.Checked = false;
+                savedListViewItems.Clear();
 
                 ToggleControls(false);
 
