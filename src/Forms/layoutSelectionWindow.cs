@@ -1,6 +1,7 @@
 using getTemplatesList.UI;
 using Microsoft.Win32;
 using System;
+using System.Globalization;
 using System.Security.Claims;
 using System.Windows.Forms;
 
@@ -57,7 +58,7 @@ namespace getTemplatesList.Forms
 
     public class layoutSelectionWindow : Form
     {
-        private const string RegistryPath = @"SOFTWARE\RenmeTix\pageSetups";
+        private const string RegistryPath = @"SOFTWARE\MCUtil\pageSetups";
         private GroupBox groupBox1;
         private RadioButton landscapeRadioButton;
         private RadioButton portraitRadioButton;
@@ -98,6 +99,10 @@ namespace getTemplatesList.Forms
         private Button saveButton;
         private Button cancelButton;
         private System.ComponentModel.IContainer components = null;
+        /// <summary>
+        /// Null for a new layout, whose name is asked for on Save.
+        /// </summary>
+        private readonly string layoutName;
 
         public layoutSelectionWindow()
         {
@@ -108,6 +113,103 @@ namespace getTemplatesList.Forms
                     new[] { "saveButton" },
                     new[] { "cancelButton" },
                     new string[0]));
+        }
+
+        /// <summary>
+        /// Opens the stored layout named layoutName; Save writes it back under the same name.
+        /// </summary>
+        public layoutSelectionWindow(string layoutName)
+            : this()
+        {
+            this.layoutName = layoutName;
+            string[] parts = RegistryHelper.ReadRegistryValue(RegistryPath, layoutName, string.Empty).Split('|');
+            if (parts.Length < 15) return;
+
+            landscapeRadioButton.Checked = parts[0] == "Landscape";
+            portraitRadioButton.Checked = !landscapeRadioButton.Checked;
+            NumericUpDown[] margins = Margins;
+            for (int i = 0; i < margins.Length; i++)
+            {
+                margins[i].Value = decimal.Parse(parts[1 + i], CultureInfo.InvariantCulture);
+            }
+            customScalingRadioButton.Checked = parts[7] != "FitToPage";
+            fitToPageRadioButton.Checked = !customScalingRadioButton.Checked;
+            if (customScalingRadioButton.Checked)
+            {
+                columnScalingNumeric.Value = decimal.Parse(parts[7], CultureInfo.InvariantCulture);
+            }
+            printTitleRadioButtonYes.Checked = parts[8] == bool.TrueString;
+            printTitleRadioButtonNo.Checked = !printTitleRadioButtonYes.Checked;
+            (CheckBox Box, Button Button)[] texts = HeaderFooterTexts;
+            for (int i = 0; i < texts.Length; i++)
+            {
+                texts[i].Box.Checked = parts[9 + i].Length > 0;
+                texts[i].Button.Tag = parts[9 + i];
+            }
+        }
+
+        private NumericUpDown[] Margins => new[] { topMarginNumeric, leftMarginNumeric, bottomMarginNumeric, rightMarginNumeric, headerMarginNumeric, footerMarginNumeric };
+
+        /// <summary>
+        /// Each Set Value button keeps its text in its Tag.
+        /// </summary>
+        private (CheckBox Box, Button Button)[] HeaderFooterTexts => new[]
+        {
+            (headerLeftCheckBox, headerLeftButton), (heaerCenterCheckBox, headerCenterButton), (headerRightCheckBox, headerRightButton),
+            (footerLeftCheckBox, footerLeftButton), (footerCenterCheckBox, footerCenterButton), (footerRightCheckBox, footerRightButton)
+        };
+
+        /// <summary>
+        /// The value is "orientation|top|left|bottom|right|header|footer|scaling|print titles|" then
+        /// the six header and footer texts; scaling is FitToPage or the custom percentage, and a text
+        /// is kept only while its box is ticked.
+        /// </summary>
+        private void saveButton_Click(object sender, EventArgs e)
+        {
+            string name = layoutName;
+            if (name == null)
+            {
+                name = Prompt.ShowDialog("Enter a name for the layout:", "Save Layout")?.Trim();
+                if (string.IsNullOrEmpty(name))
+                {
+                    return;
+                }
+                if (RegistryHelper.KeyExists(RegistryPath, name))
+                {
+                    MessageBox.Show("A layout with this name already exists.",
+                        "Duplicate Name",
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Warning);
+                    return;
+                }
+            }
+
+            var values = new System.Collections.Generic.List<string> { landscapeRadioButton.Checked ? "Landscape" : "Portrait" };
+            foreach (NumericUpDown margin in Margins)
+            {
+                values.Add(margin.Value.ToString(CultureInfo.InvariantCulture));
+            }
+            values.Add(customScalingRadioButton.Checked ? columnScalingNumeric.Value.ToString(CultureInfo.InvariantCulture) : "FitToPage");
+            values.Add(printTitleRadioButtonYes.Checked.ToString());
+            foreach (var text in HeaderFooterTexts)
+            {
+                values.Add(text.Box.Checked ? (string)text.Button.Tag ?? string.Empty : string.Empty);
+            }
+
+            RegistryHelper.WriteRegistryValue(RegistryPath, name, string.Join("|", values));
+            this.DialogResult = DialogResult.OK;
+            this.Close();
+        }
+
+        private void setValueButton_Click(object sender, EventArgs e)
+        {
+            var button = (Button)sender;
+            CheckBox box = Array.Find(HeaderFooterTexts, text => text.Button == button).Box;
+            string value = Prompt.ShowDialog($"Enter the text for {box.Text}:", "Set Value", (string)button.Tag ?? string.Empty);
+            if (value != null)
+            {
+                button.Tag = value;
+            }
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
@@ -566,6 +668,7 @@ namespace getTemplatesList.Forms
             this.headerLeftButton.TabIndex = 1;
             this.headerLeftButton.Text = "Set Value";
             this.headerLeftButton.UseVisualStyleBackColor = true;
+            this.headerLeftButton.Click += new System.EventHandler(this.setValueButton_Click);
             // 
             // heaerCenterCheckBox
             // 
@@ -586,6 +689,7 @@ namespace getTemplatesList.Forms
             this.headerCenterButton.TabIndex = 1;
             this.headerCenterButton.Text = "Set Value";
             this.headerCenterButton.UseVisualStyleBackColor = true;
+            this.headerCenterButton.Click += new System.EventHandler(this.setValueButton_Click);
             // 
             // headerRightCheckBox
             // 
@@ -606,6 +710,7 @@ namespace getTemplatesList.Forms
             this.headerRightButton.TabIndex = 1;
             this.headerRightButton.Text = "Set Value";
             this.headerRightButton.UseVisualStyleBackColor = true;
+            this.headerRightButton.Click += new System.EventHandler(this.setValueButton_Click);
             // 
             // groupBox7
             // 
@@ -631,6 +736,7 @@ namespace getTemplatesList.Forms
             this.footerRightButton.TabIndex = 1;
             this.footerRightButton.Text = "Set Value";
             this.footerRightButton.UseVisualStyleBackColor = true;
+            this.footerRightButton.Click += new System.EventHandler(this.setValueButton_Click);
             // 
             // footerRightCheckBox
             // 
@@ -651,6 +757,7 @@ namespace getTemplatesList.Forms
             this.footerCenterButton.TabIndex = 1;
             this.footerCenterButton.Text = "Set Value";
             this.footerCenterButton.UseVisualStyleBackColor = true;
+            this.footerCenterButton.Click += new System.EventHandler(this.setValueButton_Click);
             // 
             // footerCenterCheckBox
             // 
@@ -671,6 +778,7 @@ namespace getTemplatesList.Forms
             this.footerLeftButton.TabIndex = 1;
             this.footerLeftButton.Text = "Set Value";
             this.footerLeftButton.UseVisualStyleBackColor = true;
+            this.footerLeftButton.Click += new System.EventHandler(this.setValueButton_Click);
             // 
             // footerLeftCheckBox
             // 
@@ -690,6 +798,7 @@ namespace getTemplatesList.Forms
             this.saveButton.TabIndex = 4;
             this.saveButton.Text = "Save";
             this.saveButton.UseVisualStyleBackColor = true;
+            this.saveButton.Click += new System.EventHandler(this.saveButton_Click);
             // 
             // cancelButton
             // 

@@ -7,8 +7,8 @@ using getTemplatesList.UI;
 namespace getTemplatesList.Forms
 {
     /// <summary>
-    /// A management UI for page-setup layouts stored in the Registry. Lists the saved layouts and lets you rename
-    /// or delete their records.
+    /// A management UI for page-setup layouts stored in the Registry. Lists the saved layouts and lets you create,
+    /// edit, rename or delete their records, and mark one as the favourite.
     /// </summary>
     public class pageSetupManagement : Form
     {
@@ -18,6 +18,8 @@ namespace getTemplatesList.Forms
         /// </summary>
         private const string RegistryPath = @"SOFTWARE\MCUtil\pageSetups";
         private const string ShortcutsPath = @"Software\MCUtil\Shortcuts";
+        private const string SettingsPath = @"SOFTWARE\MCUtil\Settings";
+        private const string FavoriteLayoutValue = "Favorite Layout";
         private Form layoutSelectionWindow = new layoutSelectionWindow();
         private ListView layoutsListView;
         private Button setFavoriteButton;
@@ -67,6 +69,7 @@ namespace getTemplatesList.Forms
             
             // Only the rows are cleared before reloading, so a refresh doesn't duplicate entries.
             layoutsListView.Items.Clear();
+            string favoriteLayout = RegistryHelper.ReadRegistryValue(SettingsPath, FavoriteLayoutValue);
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryPath))
             {
                 // If the key can't be opened, the list stays empty.
@@ -76,6 +79,10 @@ namespace getTemplatesList.Forms
                     foreach (string layoutName in valueNames)
                     {
                         var item = new ListViewItem(layoutName);
+                        if (layoutName == favoriteLayout)
+                        {
+                            item.Font = new Font(layoutsListView.Font, FontStyle.Bold);
+                        }
                         layoutsListView.Items.Add(item);
                     }
                 }
@@ -104,11 +111,33 @@ namespace getTemplatesList.Forms
         
         private void createLayoutButton_Click(object sender, EventArgs e)
         {
-            
+            // The window made with this form is shown for the new layout, and a fresh one takes
+            // its place for the next.
+            using (Form window = layoutSelectionWindow)
+            {
+                layoutSelectionWindow = new layoutSelectionWindow();
+                window.ShowDialog(this);
+            }
+            PopulateLayoutsList();
         }
 
         private void editLayoutButton_Click(object sender, EventArgs e)
         {
+            if (layoutsListView.Items.Count == 0 || layoutsListView.SelectedItems.Count == 0)
+            {
+                MessageBox.Show(
+                    "Please select a layout to edit.",
+                    "No Layout Selected",
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Information
+                );
+                return;
+            }
+
+            using (Form window = new layoutSelectionWindow(layoutsListView.SelectedItems[0].Text))
+            {
+                window.ShowDialog(this);
+            }
         }
 
         /// <summary>
@@ -287,7 +316,19 @@ namespace getTemplatesList.Forms
 
         private void setFavoriteButton_Click(object sender, EventArgs e)
         {
+            if (layoutsListView.Items.Count == 0 || layoutsListView.SelectedItems.Count == 0)
+            {
+                MessageBox.Show(
+                    "Please select a layout to set as favorite.",
+                    "No Layout Selected",
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Information
+                );
+                return;
+            }
 
+            RegistryHelper.WriteRegistryValue(SettingsPath, FavoriteLayoutValue, layoutsListView.SelectedItems[0].Text);
+            PopulateLayoutsList();
         }
         #endregion
         protected override void Dispose(bool disposing)
