@@ -12,20 +12,19 @@ namespace getTemplatesList.Tests
         private const string ShortcutsPath = @"Software\MCUtil\Shortcuts";
         private const string FoldersPath = @"SOFTWARE\RenmeTix\Folders";
 
-        private static Form OpenFavoriteFoldersWithAlphaSelected(out ListView list)
+        private static Form OpenFavoriteFoldersWithAlphaSelected()
         {
             ClearRegistry(ShortcutsPath, FoldersPath);
             SetValue(FoldersPath, @"\\tmp\fav\Alpha", "Alpha|first");
             Form form = ClickRibbon(StartModule(), "Favourite List - Folders");
-            list = Find<ListView>(form, "foldersListView");
-            list.Items[0].Selected = true;
+            Find<ListView>(form, "foldersListView").Items[0].Selected = true;
             return form;
         }
 
         [Fact]
         public void CapturedCombinationIsStoredForTheFolderAndListedByQuickFiles()
         {
-            Form form = OpenFavoriteFoldersWithAlphaSelected(out _);
+            Form form = OpenFavoriteFoldersWithAlphaSelected();
 
             WhenShown("Assign Shortcut", capture => PressKeys(capture, Keys.Control | Keys.D1));
             Find<Button>(form, "addShortcutButton").PerformClick();
@@ -45,7 +44,7 @@ namespace getTemplatesList.Tests
         [Fact]
         public void NumpadKeyIsRefusedAndEscapeCancelsWithoutWriting()
         {
-            Form form = OpenFavoriteFoldersWithAlphaSelected(out _);
+            Form form = OpenFavoriteFoldersWithAlphaSelected();
             bool refused = false;
 
             WhenShown("Assign Shortcut", capture =>
