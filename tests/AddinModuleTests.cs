@@ -55,6 +55,8 @@ namespace getTemplatesList.Tests
             SetValue(ShortcutsPath, @"\\tmp\r.xlsx", "File|Report|Ctrl+1");
             SetValue(ShortcutsPath, @"\\tmp\fav", "Folder|Fav|Ctrl+2");
             SetValue(ShortcutsPath, "calc", "App|Calculator|Ctrl+3");
+            // A value without its shortcut key is left out of the list.
+            SetValue(ShortcutsPath, @"\\tmp\broken", "File|Broken");
             var module = StartModule();
 
             Form form = ClickRibbon(module, "Shortcuts");

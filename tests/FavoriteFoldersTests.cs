@@ -48,6 +48,21 @@ namespace getTemplatesList.Tests
             Assert.True(form.IsDisposed);
         }
 
+        [Fact]
+        public void AnOldFormatEntryMovesUnderItsPathAndKeepsItsChosenName()
+        {
+            ClearRegistry(FoldersPath);
+            SetValue(FoldersPath, "Project papers", @"\\tmp\fav\Docs|older");
+            Form form = ClickRibbon(StartModule(), "Favourite List - Folders");
+            ListView list = Find<ListView>(form, "foldersListView");
+
+            Assert.Equal("Project papers|older", GetValue(FoldersPath, @"\\tmp\fav\Docs"));
+            Assert.Null(GetValue(FoldersPath, "Project papers"));
+            Assert.Equal(new[] { "Project papers" }, Column(list, 0));
+            Assert.Equal(new[] { @"\\tmp\fav\Docs" }, Column(list, 2));
+            form.Close();
+        }
+
         private static void ClickColumn(ListView list, int column)
         {
             typeof(ListView).GetMethod("OnColumnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)

@@ -124,6 +124,12 @@ namespace getTemplatesList.Tests
             form.Controls.Cast<Control>().OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
         }
 
+        /// <summary>The text of a message box, which Mono draws itself and keeps in a field.</summary>
+        public static string MessageText(Form box)
+        {
+            return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+        }
+
         public static string[] Column(ListView listView, int column)
         {
             return listView.Items.Cast<ListViewItem>().Select(i => i.SubItems[column].Text).ToArray();

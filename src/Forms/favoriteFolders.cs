@@ -128,10 +128,10 @@ namespace getTemplatesList.Forms
                         // values inside this loop does not disturb the iteration.
                         foreach (string valueName in key.GetValueNames())
                         {
-                            // The data is split on every '|', and only the first two fields are
-                            // used. Non-string values and values without a '|' are skipped and
-                            // left in the registry.
-                            string[] parts = (key.GetValue(valueName) as string)?.Split('|');
+                            // The data is split at its first '|' only, so a description may hold
+                            // '|' itself. Non-string values and values without a '|' are skipped
+                            // and left in the registry.
+                            string[] parts = (key.GetValue(valueName) as string)?.Split(new[] { '|' }, 2);
 
                             if (parts == null || parts.Length < 2)
                                 continue; // Skip invalid entries
@@ -150,6 +150,7 @@ namespace getTemplatesList.Forms
                                 // "C:\Docs|notes" becomes value "C:\Docs" = "Docs|notes".
                                 key.SetValue(fullPath, $"{oldValueName}|{parts[1]}"); // Ensure value remains intact
                                 newValueName = fullPath; // Use the updated registry key for the rest of the logic
+                                parts[0] = oldValueName;
                             }
 
 
@@ -163,6 +164,7 @@ namespace getTemplatesList.Forms
                                 key.DeleteValue(newValueName);
                                 key.SetValue(fullPath, $"{folderName}|{parts[1]}");
                                 newValueName = fullPath;
+                                parts[0] = folderName;
                             }
 
                             string name = parts[0];

@@ -102,7 +102,7 @@ namespace getTemplatesList.Forms
                         foreach (var registryKeyName in key.GetValueNames())
                         {
                             var registryKeyValue = key.GetValue(registryKeyName) as string;
-                            var registryKeyValues = registryKeyValue?.Split('|');
+                            var registryKeyValues = registryKeyValue?.Split(new[] { '|' }, 3);
 
                             if (registryKeyValues == null || registryKeyValues.Length < 3)
                                 continue;
@@ -274,45 +274,54 @@ namespace getTemplatesList.Forms
 
             if ((isExcelFile || isExcelTemplateFile) && !string.IsNullOrEmpty(password))
             {
-                while (true)
+                // Excel unreachable, or failing in any other way than on the password, is
+                // reported as it is and ends the attempt.
+                try
                 {
-                    if (IsPasswordCorrect(filePath, password))
+                    while (true)
                     {
-                        OpenExcelDocument(filePath, password);
-                        if (closeForm)
-                            this.Close();
-                        return; // Exit the loop when the password is correct
-                    }
-                    else
-                    {
-                        CustomMessageBox.Show(
-                            "Incorrect password. Please try again.",
-                            "Password Incorrect",
-                            MessageBoxButtons.OK);
-                        password = Prompt.ShowDialog("Enter the password:", "Password Entry");
-
-                        if (string.IsNullOrEmpty(password))
+                        if (IsPasswordCorrect(filePath, password))
                         {
-                            var passwordRemovalChoice = CustomMessageBox.Show(
-                                "Has the password been removed from the file?",
-                                "Password Removal",
-                                MessageBoxButtons.YesNo);
-
-                            if (passwordRemovalChoice == DialogResult.Yes)
-                            {
-                                UpdateRegistryPassword(filePath, string.Empty);
-                                CustomMessageBox.Show(
-                                    "Password removed from favorites.",
-                                    "Information",
-                                    MessageBoxButtons.OK);
-                                return; // Exit the loop once the password field is empty
-                            }
+                            OpenExcelDocument(filePath, password);
+                            if (closeForm)
+                                this.Close();
+                            return; // Exit the loop when the password is correct
                         }
                         else
                         {
-                            UpdateRegistryPassword(filePath, password);
+                            CustomMessageBox.Show(
+                                "Incorrect password. Please try again.",
+                                "Password Incorrect",
+                                MessageBoxButtons.OK);
+                            password = Prompt.ShowDialog("Enter the password:", "Password Entry");
+
+                            if (string.IsNullOrEmpty(password))
+                            {
+                                var passwordRemovalChoice = CustomMessageBox.Show(
+                                    "Has the password been removed from the file?",
+                                    "Password Removal",
+                                    MessageBoxButtons.YesNo);
+
+                                if (passwordRemovalChoice == DialogResult.Yes)
+                                {
+                                    UpdateRegistryPassword(filePath, string.Empty);
+                                    CustomMessageBox.Show(
+                                        "Password removed from favorites.",
+                                        "Information",
+                                        MessageBoxButtons.OK);
+                                    return; // Exit the loop once the password field is empty
+                                }
+                            }
+                            else
+                            {
+                                UpdateRegistryPassword(filePath, password);
+                            }
                         }
                     }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show($"Failed to open Excel file: {ex.Message}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             else
@@ -349,8 +358,9 @@ namespace getTemplatesList.Forms
                 excelWorkbook.Close(false);
                 return true;
             }
-            catch
+            catch (COMException ex) when (ex.ErrorCode == unchecked((int)0x800A03EC))
             {
+                // Excel's own error on opening the workbook, which a wrong password raises.
                 return false;
             }
             finally

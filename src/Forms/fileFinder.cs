@@ -259,6 +259,7 @@ namespace getTemplatesList.Forms
         private void UpdateListView()
 		{
             documentsListView.Items.Clear();
+            savedListViewItems.Clear();
             foreach (var file in filteredFiles)
             {
                 var item = new ListViewItem(new[] { file.Text, file.FullPath })
@@ -346,7 +347,7 @@ namespace getTemplatesList.Forms
             await SearchFilesAsync(rootPath, "*.*", allFilesList);
             allFiles = allFilesList.Distinct().ToArray();
 
-            templateNameTextBox.Focus();
+            this.BeginInvoke(new Action(() => templateNameTextBox.Focus()));
         }
 
         private async Task SearchFilesAsync(string path, string searchPattern, List<(string Text, string FullPath)> allFilesList)
@@ -445,7 +446,7 @@ namespace getTemplatesList.Forms
                     string selectedFile = documentsListView.SelectedItems[0].Tag.ToString();
                     string fileName = Path.GetFileName(selectedFile);
 
-                    using (var key = Registry.CurrentUser.OpenSubKey(favoritesRegistryPath, true))
+                    using (var key = Registry.CurrentUser.CreateSubKey(favoritesRegistryPath))
                     {
                         if (key.GetValue(selectedFile) != null)
                         {
@@ -521,7 +522,7 @@ namespace getTemplatesList.Forms
 
                 try
                 {
-                    using (var key = Registry.CurrentUser.OpenSubKey(RegistryPath, true))
+                    using (var key = Registry.CurrentUser.CreateSubKey(RegistryPath))
                     {
                         if (key.GetValue(folderPath) == null)
                         {
@@ -561,7 +562,7 @@ namespace getTemplatesList.Forms
                         var value = key.GetValue(valueName)?.ToString();
                         if (!string.IsNullOrEmpty(value))
                         {
-                            string[] parts = value.Split('|');
+                            string[] parts = value.Split(new[] { '|' }, 2);
                             string defaultName = parts.Length > 0 ? parts[0] : "";
                             string description = parts.Length > 1 ? parts[1] : "";
 

@@ -208,8 +208,11 @@ namespace getTemplatesList.Forms
                         // surrounding spaces matches the current one and nothing happens.
                         if (newName != currentName)
                         {
+                            // Registry value names ignore case, so a change of case alone finds
+                            // the layout itself and is no duplicate.
+                            bool caseOnly = string.Equals(newName, currentName, StringComparison.OrdinalIgnoreCase);
                             // Check duplicates
-                            if (key.GetValue(newName) != null)
+                            if (!caseOnly && key.GetValue(newName) != null)
                             {
                                 MessageBox.Show("A layout with this name already exists.",
                                     "Duplicate Name",
@@ -225,11 +228,14 @@ namespace getTemplatesList.Forms
                                 object oldValue = key.GetValue(currentName);
 
                                 // Rename by setting the new value and deleting the old
+                                // A change of case alone would be written into the old value, so
+                                // that value is deleted first.
+                                if (caseOnly) key.DeleteValue(currentName);
                                 key.SetValue(newName, oldValue);
-                                // The new value is written before the old one is deleted, so a
-                                // failure while writing leaves the original record in place under
-                                // its old name.
-                                key.DeleteValue(currentName);
+                                // Otherwise the new value is written before the old one is
+                                // deleted, so a failure while writing leaves the original record
+                                // in place under its old name.
+                                if (!caseOnly) key.DeleteValue(currentName);
 
                                 // Refresh the ListView
                                 PopulateLayoutsList();

@@ -94,7 +94,8 @@ namespace getTemplatesList.Forms
                         string[] parts = value.Split('|');
                         // Each registry value is read as "Type|DisplayName|ShortcutKey" under a
                         // value name. For example, "File|Report|Ctrl+1" under the name C:\r.xlsx
-                        // gives a File entry whose path is C:\r.xlsx.
+                        // gives a File entry whose path is C:\r.xlsx. Other values are skipped.
+                        if (parts.Length < 3) continue;
                         var shortcut = new ShortcutInfo
                         {
                             Name = name,
@@ -127,6 +128,13 @@ namespace getTemplatesList.Forms
             // is added to the layout before the button panel.
             Panel mainPanel = this.Controls.OfType<TableLayoutPanel>().First()
                                   .Controls.OfType<Panel>().First();
+            // The old labels are disposed with the bold fonts of their headers; the others use
+            // the form's font.
+            foreach (Control oldLabel in mainPanel.Controls.Cast<Control>().ToList())
+            {
+                if (oldLabel.Font != this.Font) oldLabel.Font.Dispose();
+                oldLabel.Dispose();
+            }
             mainPanel.Controls.Clear();
 
             // Groups appear in the order their type is first met among the registry value names.
