@@ -123,6 +123,7 @@ namespace Microsoft.Office.Interop.Excel
         Range Columns { get; }
         Range Cells { get; }
         int Count { get; }
+        object CountLarge { get; }
         int Row { get; }
         int Column { get; }
         object Value { get; set; }

@@ -162,9 +162,10 @@ namespace getTemplatesList.Wpf
                     var selection = excel.Selection as Excel.Range;
                     // The address is relative A1 style without dollar signs, e.g. cell B2 on
                     // Sheet1 gives the default name "Sheet1_B2"; with no range selected
-                    // "Selection" is used.
+                    // "Selection" is used. A file name cannot hold the colon of a range, so
+                    // B2:D5 gives "Sheet1_B2-D5".
                     var selectionAddress = selection?.Address[false, false, Excel.XlReferenceStyle.xlA1] ?? "Selection";
-                    defaultName = $"{activeSheet.Name}_{selectionAddress}";
+                    defaultName = $"{activeSheet.Name}_{selectionAddress.Replace(':', '-')}";
                 }
 
                 // Prompt loop for a valid PDF attachment name
@@ -315,11 +316,14 @@ namespace getTemplatesList.Wpf
             Excel.Application excel = workbook.Application;
             Excel.Worksheet activeSheet = (Excel.Worksheet)excel.ActiveSheet;
             // The PDF path is derived from a fresh temporary file name by swapping the extension,
-            // and Excel writes the PDF to that path.
+            // and Excel writes the PDF to that path. The empty file that reserved the name is
+            // deleted at once.
             string tempFile = Path.GetTempFileName().Replace(".tmp", ".pdf");
+            File.Delete(Path.ChangeExtension(tempFile, ".tmp"));
 
             var selection = excel.Selection as Excel.Range;
-            if (selection != null && selection.Cells.Count > 0)
+            // CountLarge, as a whole sheet holds more cells than an int counts.
+            if (selection != null && Convert.ToInt64(selection.Cells.CountLarge) > 0)
             {
                 try
                 {
@@ -349,6 +353,7 @@ namespace getTemplatesList.Wpf
             Excel.Application excel = workbook.Application;
             Excel.Worksheet activeSheet = (Excel.Worksheet)excel.ActiveSheet;
             string tempFile = Path.GetTempFileName().Replace(".tmp", ".pdf");
+            File.Delete(Path.ChangeExtension(tempFile, ".tmp"));
 
             if (activeSheet.UsedRange != null && activeSheet.UsedRange.Cells.Count > 0)
             {
@@ -378,13 +383,14 @@ namespace getTemplatesList.Wpf
         private string GetPdfFromWorkbook(Excel._Workbook workbook)
         {
             string tempFile = Path.GetTempFileName().Replace(".tmp", ".pdf");
+            File.Delete(Path.ChangeExtension(tempFile, ".tmp"));
 
             if (workbook.Sheets != null && workbook.Sheets.Count > 0)
             {
                 bool hasData = false;
                 // The scan stops at the first sheet with a used range; one such sheet is enough to
-                // export the whole workbook.
-                foreach (Excel.Worksheet sheet in workbook.Sheets)
+                // export the whole workbook. Chart sheets have no used range and are passed over.
+                foreach (Excel.Worksheet sheet in workbook.Sheets.OfType<Excel.Worksheet>())
                 {
                     if (sheet.UsedRange != null && sheet.UsedRange.Cells.Count > 0)
                     {

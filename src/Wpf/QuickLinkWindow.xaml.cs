@@ -334,8 +334,8 @@ namespace getTemplatesList.Wpf
                 // This overwrites any existing content of the cell.
                 cell.Value = linkText;
                 // An empty address makes this a link within the workbook. Quoting lets sheet names
-                // with spaces resolve, e.g. 'My Sheet'!B2.
-                sheet.Hyperlinks.Add(cell, "", $"'{targetSheetName}'!{targetCellAddress}");
+                // with spaces resolve, e.g. 'My Sheet'!B2; an apostrophe in the name is doubled.
+                sheet.Hyperlinks.Add(cell, "", $"'{targetSheetName.Replace("'", "''")}'!{targetCellAddress}");
                 return true;
             }
             catch (Exception ex)
@@ -365,7 +365,7 @@ namespace getTemplatesList.Wpf
                 shape = sheet.Shapes.AddShape(Microsoft.Office.Core.MsoAutoShapeType.msoShapeRightArrow, (float)left, (float)top, (float)shapeWidth, (float)shapeHeight);
                 // The link is attached before styling; if any later step throws, the catch deletes
                 // the shape and its link.
-                sheet.Hyperlinks.Add(shape, "", $"'{targetSheetName}'!{targetCellAddress}");
+                sheet.Hyperlinks.Add(shape, "", $"'{targetSheetName.Replace("'", "''")}'!{targetCellAddress}");
                 shape.Fill.ForeColor.RGB = ColorTranslator.ToOle(System.Drawing.Color.LightBlue);
                 shape.Line.Visible = Microsoft.Office.Core.MsoTriState.msoFalse;
                 // Free-floating, so the arrow neither moves nor resizes with the cells beneath it.

@@ -50,6 +50,8 @@ namespace getTemplatesList.Wpf
         private void QuickTabWindow_Loaded(object sender, RoutedEventArgs e)
         {
             AttachToExcel();
+            // A failed attach has already reported its error and closed the window.
+            if (_excelApp == null) return;
             PrepareForDisplay();
         }
 

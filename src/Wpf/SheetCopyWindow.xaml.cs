@@ -264,6 +264,8 @@ namespace getTemplatesList.Wpf
                     InteropExcel.XlFileFormat? fileFormat = GetFileFormatFromExtension(filePath);
                     if (fileFormat != null)
                     {
+                        // Shown again before saving, as a workbook saved hidden opens hidden.
+                        newWorkbook.Windows[1].Visible = true;
                         newWorkbook.SaveAs(filePath, fileFormat.Value,
                                            Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                            InteropExcel.XlSaveAsAccessMode.xlNoChange,
@@ -503,7 +505,8 @@ namespace getTemplatesList.Wpf
         {
             if (position == "First")
             {
-                var reference = targetWorkbook.Sheets[1] as InteropExcel.Worksheet;
+                // The reference is any kind of sheet, so a chart sheet serves too.
+                var reference = targetWorkbook.Sheets[1];
                 // Inserting before sheet 1 makes the copy the first sheet.
                 currentSheet.Copy(Before: reference);
                 ReleaseComObject(reference);
@@ -513,7 +516,7 @@ namespace getTemplatesList.Wpf
                 // Sheets.Count includes every sheet type, so the reference is the final tab and
                 // After places the copy last.
                 int lastIndex = targetWorkbook.Sheets.Count;
-                var reference = targetWorkbook.Sheets[lastIndex] as InteropExcel.Worksheet;
+                var reference = targetWorkbook.Sheets[lastIndex];
                 currentSheet.Copy(After: reference);
                 ReleaseComObject(reference);
             }

@@ -25,11 +25,10 @@ namespace getTemplatesList.Wpf
                 {
                     if (application == null)
                     {
-                        // An existing Application is reused because only one may exist per
-                        // AppDomain. Explicit shutdown keeps it alive after its last window
-                        // closes.
-                        application = Application.Current ?? new Application();
-                        application.ShutdownMode = ShutdownMode.OnExplicitShutdown;
+                        // An existing Application is reused, with its own shutdown mode, because
+                        // only one may exist per AppDomain. Explicit shutdown keeps one created
+                        // here alive after its last window closes.
+                        application = Application.Current ?? new Application { ShutdownMode = ShutdownMode.OnExplicitShutdown };
                     }
                     return application;
                 }
