@@ -316,7 +316,6 @@ namespace getTemplatesList.Forms
                 excelCheckbox.Checked = false;
                 wordCheckbox.Checked = false;
                 pdfCheckbox.Checked = false;
-                savedListViewItems.Clear();
 
                 ToggleControls(false);
 
