@@ -87,7 +87,7 @@ namespace getTemplatesList.Forms
         private Button headerRightButton;
         private CheckBox headerRightCheckBox;
         private Button headerCenterButton;
-        private CheckBox heaerCenterCheckBox;
+        private CheckBox headerCenterCheckBox;
         private Button headerLeftButton;
         private GroupBox groupBox7;
         private Button footerRightButton;
@@ -155,7 +155,7 @@ namespace getTemplatesList.Forms
         /// </summary>
         private (CheckBox Box, Button Button)[] HeaderFooterTexts => new[]
         {
-            (headerLeftCheckBox, headerLeftButton), (heaerCenterCheckBox, headerCenterButton), (headerRightCheckBox, headerRightButton),
+            (headerLeftCheckBox, headerLeftButton), (headerCenterCheckBox, headerCenterButton), (headerRightCheckBox, headerRightButton),
             (footerLeftCheckBox, footerLeftButton), (footerCenterCheckBox, footerCenterButton), (footerRightCheckBox, footerRightButton)
         };
 
@@ -248,9 +248,9 @@ namespace getTemplatesList.Forms
             headerLeftButton.Enabled = headerLeftCheckBox.Checked;
         }
 
-        private void heaerCenterCheckBox_CheckedChanged(object sender, EventArgs e)
+        private void headerCenterCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            headerCenterButton.Enabled = heaerCenterCheckBox.Checked;
+            headerCenterButton.Enabled = headerCenterCheckBox.Checked;
         }
 
         private void headerRightCheckBox_CheckedChanged(object sender, System.EventArgs e)
@@ -321,7 +321,7 @@ namespace getTemplatesList.Forms
             this.groupBox5 = new System.Windows.Forms.GroupBox();
             this.headerLeftCheckBox = new System.Windows.Forms.CheckBox();
             this.headerLeftButton = new System.Windows.Forms.Button();
-            this.heaerCenterCheckBox = new System.Windows.Forms.CheckBox();
+            this.headerCenterCheckBox = new System.Windows.Forms.CheckBox();
             this.headerCenterButton = new System.Windows.Forms.Button();
             this.headerRightCheckBox = new System.Windows.Forms.CheckBox();
             this.headerRightButton = new System.Windows.Forms.Button();
@@ -639,7 +639,7 @@ namespace getTemplatesList.Forms
             this.groupBox5.Controls.Add(this.headerRightButton);
             this.groupBox5.Controls.Add(this.headerRightCheckBox);
             this.groupBox5.Controls.Add(this.headerCenterButton);
-            this.groupBox5.Controls.Add(this.heaerCenterCheckBox);
+            this.groupBox5.Controls.Add(this.headerCenterCheckBox);
             this.groupBox5.Controls.Add(this.headerLeftButton);
             this.groupBox5.Controls.Add(this.headerLeftCheckBox);
             this.groupBox5.Location = new System.Drawing.Point(29, 240);
@@ -670,15 +670,15 @@ namespace getTemplatesList.Forms
             this.headerLeftButton.UseVisualStyleBackColor = true;
             this.headerLeftButton.Click += new System.EventHandler(this.setValueButton_Click);
             // 
-            // heaerCenterCheckBox
+            // headerCenterCheckBox
             // 
-            this.heaerCenterCheckBox.Location = new System.Drawing.Point(19, 63);
-            this.heaerCenterCheckBox.Name = "heaerCenterCheckBox";
-            this.heaerCenterCheckBox.Size = new System.Drawing.Size(104, 25);
-            this.heaerCenterCheckBox.TabIndex = 0;
-            this.heaerCenterCheckBox.Text = "Header - Center";
-            this.heaerCenterCheckBox.UseVisualStyleBackColor = true;
-            this.heaerCenterCheckBox.CheckedChanged += new System.EventHandler(this.heaerCenterCheckBox_CheckedChanged);
+            this.headerCenterCheckBox.Location = new System.Drawing.Point(19, 63);
+            this.headerCenterCheckBox.Name = "headerCenterCheckBox";
+            this.headerCenterCheckBox.Size = new System.Drawing.Size(104, 25);
+            this.headerCenterCheckBox.TabIndex = 0;
+            this.headerCenterCheckBox.Text = "Header - Center";
+            this.headerCenterCheckBox.UseVisualStyleBackColor = true;
+            this.headerCenterCheckBox.CheckedChanged += new System.EventHandler(this.headerCenterCheckBox_CheckedChanged);
             // 
             // headerCenterButton
             // 
