@@ -23,7 +23,7 @@ namespace getTemplatesList.Forms
         private string directoryPath;
         private bool keepFormOpen;
         private static readonly byte[] EncryptionKey = System.Text.Encoding.UTF8.GetBytes("REPLACE_WITH_KEY");
-        private const string registryKeyPath = @"Software\RenmeTix\Settings";
+        private const string settingsRegistryPath = @"Software\RenmeTix\Settings";
         private const string RegistryPath = @"SOFTWARE\RenmeTix\Folders";
         private const string favoritesRegistryPath = @"SOFTWARE\RenmeTix\Favorites";
         private const string keepFormOpenValueName = "Keep Form Open";
@@ -57,7 +57,7 @@ namespace getTemplatesList.Forms
 
         private void LoadRegistrySettings()
         {
-			keepFormOpen = bool.Parse(RegistryHelper.ReadRegistryValue(registryKeyPath, keepFormOpenValueName, "False"));
+			keepFormOpen = bool.Parse(RegistryHelper.ReadRegistryValue(settingsRegistryPath, keepFormOpenValueName, "False"));
 		}
 
         private void ResetFormState()
@@ -190,10 +190,10 @@ namespace getTemplatesList.Forms
 
             if (this.favoriteFolders.SelectedItems.Count > 0)
             {
-                string selectedFilePath = this.favoriteFolders.SelectedItems[0].Tag.ToString();
-                if (Directory.Exists(selectedFilePath))
+                string selectedFolderPath = this.favoriteFolders.SelectedItems[0].Tag.ToString();
+                if (Directory.Exists(selectedFolderPath))
                 {
-                    directoryPath = selectedFilePath;
+                    directoryPath = selectedFolderPath;
                     LoadFiles();
                 }
                 else
@@ -453,13 +453,13 @@ namespace getTemplatesList.Forms
                             return;
                         }
 
-                        string escapedPassword = string.Empty;
+                        string password = string.Empty;
                         string fileDescription = Prompt.ShowDialog("Enter a description for the file:", "File Description");
 
                         if (MessageBox.Show("Is the file password protected?", "Password Protection", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         {
-                            escapedPassword = Prompt.ShowDialog("Enter the password:", "Password Entry");
-                            if (string.IsNullOrEmpty(escapedPassword))
+                            password = Prompt.ShowDialog("Enter the password:", "Password Entry");
+                            if (string.IsNullOrEmpty(password))
                             {
                                 MessageBox.Show("Adding favorite has been canceled.", "Canceled", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 return;
@@ -468,7 +468,7 @@ namespace getTemplatesList.Forms
 
                         if (key.GetValue(selectedFile) == null)
                         {
-                            var encryptedPassword = EncryptPassword(escapedPassword);
+                            var encryptedPassword = EncryptPassword(password);
                             string registryValue = $"{fileName}|{encryptedPassword}|{fileDescription}";
 
                             key.SetValue(selectedFile, registryValue);
@@ -586,10 +586,10 @@ namespace getTemplatesList.Forms
 
             if (this.favoriteFolders.SelectedItems.Count > 0)
             {
-                string selectedFilePath = this.favoriteFolders.SelectedItems[0].Tag.ToString();
-                if (Directory.Exists(selectedFilePath))
+                string selectedFolderPath = this.favoriteFolders.SelectedItems[0].Tag.ToString();
+                if (Directory.Exists(selectedFolderPath))
                 {
-                    directoryPath = selectedFilePath;
+                    directoryPath = selectedFolderPath;
                     LoadFiles();
                 }
                 else
