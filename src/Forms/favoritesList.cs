@@ -110,13 +110,13 @@ namespace getTemplatesList.Forms
                             string fileLocation = registryKeyName;
                             if (!Regex.IsMatch(registryKeyName, @"^[A-Za-z]:\\") && !Regex.IsMatch(registryKeyName, @"^\\\\"))
                             {
-                                string normalizedKey = registryKeyName;
-                                string normalizedValue = registryKeyValues[0];
+                                string oldValueName = registryKeyName;
+                                string fullPath = registryKeyValues[0];
 
-                                key.DeleteValue(normalizedKey);
-                                key.SetValue(normalizedValue, $"{normalizedKey}|{registryKeyValues[1]}|{registryKeyValues[2]}");
+                                key.DeleteValue(oldValueName);
+                                key.SetValue(fullPath, $"{oldValueName}|{registryKeyValues[1]}|{registryKeyValues[2]}");
 
-                                fileLocation = normalizedValue;
+                                fileLocation = fullPath;
                             }
 
                             if (Regex.IsMatch(registryKeyValues[0], @"^[A-Za-z]:\\") || Regex.IsMatch(registryKeyValues[0], @"^\\\\"))
