@@ -256,7 +256,7 @@ namespace getTemplatesList.Forms
 
         private void deleteLayoutButton_Click(object sender, EventArgs e)
         {
-            // 1) Check if ListView is empty or nothing is selected
+            // Check if ListView is empty or nothing is selected
             if (layoutsListView.Items.Count == 0 || layoutsListView.SelectedItems.Count == 0)
             {
                 MessageBox.Show(
@@ -268,10 +268,10 @@ namespace getTemplatesList.Forms
                 return;
             }
 
-            // 2) Get selected layout name
+            // Get selected layout name
             string selectedLayoutName = layoutsListView.SelectedItems[0].Text;
 
-            // 3) Confirm with the user
+            // Confirm with the user
             DialogResult confirm = MessageBox.Show(
                 $"Are you sure you want to delete the layout '{selectedLayoutName}'?",
                 "Confirm Deletion",
@@ -282,7 +282,7 @@ namespace getTemplatesList.Forms
             // Any answer other than Yes leaves the registry unchanged.
             if (confirm == DialogResult.Yes)
             {
-                // 4) Open registry key for writing
+                // Open registry key for writing
                 using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryPath, writable: true))
                 {
                     if (key == null || key.GetValue(selectedLayoutName) == null)
@@ -297,7 +297,7 @@ namespace getTemplatesList.Forms
                         return;
                     }
 
-                    // 5) Delete the registry value
+                    // Delete the registry value
                     try
                     {
                         // The list is reloaded only after a successful delete; if the delete
