@@ -129,7 +129,7 @@ namespace getTemplatesList.UI
             {
                 StyleLabel(label);
             }
-            else if (control is Panel panel || control is GroupBox group)
+            else if (control is Panel || control is GroupBox)
             {
                 control.BackColor = PanelBackground;
                 if (control is GroupBox gb)

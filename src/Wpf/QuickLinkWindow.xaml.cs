@@ -389,8 +389,7 @@ namespace getTemplatesList.Wpf
                 // Topmost is dropped so the modal prompt is not hidden behind this window. The
                 // finally block restores it even if the prompt throws.
                 Topmost = false;
-                string result = Prompt.ShowDialog("Enter link text", "Quick Link", defaultText);
-                return result;
+                return Prompt.ShowDialog("Enter link text", "Quick Link", defaultText);
             }
             finally
             {
